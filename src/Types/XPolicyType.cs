@@ -1,0 +1,14 @@
+namespace XAMSDK.Types
+{
+  public enum XPolicyType
+  {
+    Access,
+    Management,
+    BaseRetention,
+    AutoDelete,
+    Shred,
+    Storage,
+    RetentionEnabled,
+    RetentionDuration
+  }
+}

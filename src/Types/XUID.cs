@@ -1,0 +1,69 @@
+/*
+ * Holds a unique object identifier as raw bytes, converting strings to bytes through the native
+ * toolkit and back.
+ */
+using System;
+
+namespace XAMSDK.Types {
+	public class XUID {
+		private byte[] storage = new byte[80];
+
+		public XUID(){
+		}
+		
+		public XUID(string inXUIDString){
+			int status = 0;
+			bool result = false;
+			
+			// Shortcut?
+			if((inXUIDString.Length == 27 || inXUIDString.Length == 53) && inXUIDString[13] == 'e'){
+				storage = Helpers.encoder.GetBytes(inXUIDString);
+				return;
+			}
+			
+			status = Imports.XAMToolkit_StringtoXUID(inXUIDString, storage);
+			Helpers.CheckAndThrow(status, "XAMToolkit_StringtoXUID");
+
+			status = Imports.XAMToolkit_IsValidXUID(storage, out result);
+			Helpers.CheckAndThrow(status, "XAMToolkit_IsValidXUID");
+		}
+		
+		public XUID(byte[] inXUID){
+			if(80 < inXUID.Length){
+				XAMException ex = new XAMException(1029, "Invalid XUID Length");
+			}
+			
+			Array.Copy(inXUID, storage, inXUID.Length);
+		}
+		
+		public static implicit operator byte[] (XUID x){
+			return x.storage;
+		}
+		
+		public static implicit operator string (XUID x){
+			XString o_xuid_s = new XString();
+
+			// Only an 80-byte buffer goes through the toolkit; a buffer from the ASCII path is
+			// decoded back into the same string.
+			if(x.storage.Length == 80)
+			{
+				int status = Imports.XAMToolkit_XUIDtoString(x, o_xuid_s);
+			}else
+			{
+				o_xuid_s = (XString) Helpers.encoder.GetString(x);
+			}
+
+			return o_xuid_s;
+		}
+	
+		public bool IsValid{
+			get
+			{
+				bool result = false;
+				int status = Imports.XAMToolkit_IsValidXUID(storage, out result);
+				Helpers.CheckAndThrow(status, "XAMToolkit_IsValidXUID");
+				return result;
+			}
+		}
+	}
+}

@@ -46,6 +46,18 @@ namespace XAMSDK
       Helpers.CheckAndThrow(e,"XSet_Commit");
       return xuid;
     }
+
+    public XAsyncObject Commit(Int64 opID,
+                               XAsyncCallback callback)
+    {
+      XAsyncHandle h;
+      int       e = Imports.XSet_AsyncCommit(handle,
+                                             opID,
+                                             callback,
+                                             out h);
+      Helpers.CheckAndThrow(e,"XSet_AsyncCommit");
+      return new XAsyncObject(h,XAsyncType.XSetCommit);
+    }
 #endregion
   }
 }

@@ -116,6 +116,35 @@ namespace XAMSDK
 			return Position;
 		}
 
+		public XAsyncObject Read(byte[] buffer, Int64 opID, XAsyncCallback callback){
+			XAsyncHandle h;
+			int status = Imports.XStream_AsyncRead(xsh, buffer, buffer.Length, opID, callback, out h);
+			Helpers.CheckAndThrow(status, "XStream_AsyncRead");
+			return new XAsyncObject(h, XAsyncType.XStreamRead);
+		}
+
+		public XAsyncObject Write(byte[] buffer, Int64 opID, XAsyncCallback callback){
+			XAsyncHandle h;
+			int status = Imports.XStream_AsyncWrite(xsh, buffer, buffer.Length, opID, callback, out h);
+			Helpers.CheckAndThrow(status, "XStream_AsyncWrite");
+			return new XAsyncObject(h, XAsyncType.XStreamWrite);
+		}
+
+		/// <summary>
+		/// Closes the native stream asynchronously; the wrapper is then closed and unregistered, so
+		/// that Dispose does not close it again.
+		/// </summary>
+		public XAsyncObject Close(Int64 opID, XAsyncCallback callback){
+			XAsyncHandle h;
+			lock(objects){
+				int status = Imports.XStream_AsyncClose(xsh, opID, callback, out h);
+				Helpers.CheckAndThrow(status, "XStream_AsyncClose");
+				closed = true;
+				objects.Remove(this);
+			}
+			return new XAsyncObject(h, XAsyncType.XStreamClose);
+		}
+
 		public override void Flush(){
 		}
 

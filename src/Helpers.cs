@@ -317,8 +317,8 @@ namespace XAMSDK
 			
 			/// <summary>
 			/// Only the part that holds the target is repositioned; the other parts keep their
-			/// positions. With SeekOrigin.End the offset is subtracted, so Seek(2, SeekOrigin.End)
-			/// on 10 bytes lands at 8.
+			/// positions. With SeekOrigin.End the offset is added to the length, so
+			/// Seek(-2, SeekOrigin.End) on 10 bytes lands at 8.
 			/// </summary>
 			public override long Seek(long offset, SeekOrigin origin){
 				// Locate the slice.
@@ -336,7 +336,7 @@ namespace XAMSDK
 					break;
 					
 				case SeekOrigin.End:
-					absolute = virtualLength - offset;
+					absolute = virtualLength + offset;
 					break;			
 				}
 				

@@ -133,10 +133,8 @@ namespace XAMSDK
     // 18.8.3.1.7
     protected override void Close()
     {
-      if(!disposed) {
-        int e = Imports.XSystem_Close(handle);
-        Helpers.CheckAndThrow(e,"XSystem_Close");
-      }
+      int e = Imports.XSystem_Close(handle);
+      Helpers.CheckAndThrow(e,"XSystem_Close");
     }
     // 18.8.3.1.10
     public void Authenticate(string credentials)

@@ -30,7 +30,7 @@ namespace XAMSDK.Types {
 		
 		public XUID(byte[] inXUID){
 			if(80 < inXUID.Length){
-				XAMException ex = new XAMException(1029, "Invalid XUID Length");
+				throw new XAMException(1029, "Invalid XUID Length");
 			}
 			
 			Array.Copy(inXUID, storage, inXUID.Length);

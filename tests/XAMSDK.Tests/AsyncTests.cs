@@ -19,13 +19,6 @@ namespace XAMSDK.Tests
 			return xset.Commit();
 		}
 
-		static string NameOf(XSet xset)
-		{
-			XString name = new XString();
-			xset.GetField("name", name);
-			return name;
-		}
-
 		[Fact]
 		public void AnAsynchronousCommitStoresTheXSet()
 		{

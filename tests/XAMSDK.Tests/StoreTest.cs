@@ -1,5 +1,6 @@
 using System;
 using XAMSDK;
+using XAMSDK.Types;
 
 namespace XAMSDK.Tests
 {
@@ -27,6 +28,14 @@ namespace XAMSDK.Tests
 		protected static string Unique()
 		{
 			return Guid.NewGuid().ToString("N");
+		}
+
+		/// <summary>The string field "name" of an XSet.</summary>
+		protected static string NameOf(XSet xset)
+		{
+			XString name = new XString();
+			xset.GetField("name", name);
+			return name;
 		}
 	}
 }

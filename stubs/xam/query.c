@@ -25,8 +25,6 @@ typedef struct {
 	double value;
 } cond_t;
 
-int xamstub_XUIDText(const unsigned char *x, char *out);
-
 static const char *skip(const char *p)
 {
 	while (isspace((unsigned char)*p))

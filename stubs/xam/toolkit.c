@@ -5,11 +5,6 @@
  */
 #include "xam.h"
 
-int xamstub_IsXStream(int64_t h, const char *name, bool *out);
-bool xamstub_XUIDValid(const unsigned char *x);
-int xamstub_XUIDText(const unsigned char *x, char *out);
-int xamstub_XUIDParse(const char *text, unsigned char *x);
-
 XAM_EXPORT int XAMToolkit_IsXStreamField(int64_t h, const char *name, bool *out)
 {
 	return xamstub_IsXStream(h, name, out);

@@ -100,6 +100,11 @@ void touch(obj_t *o, bool binding);
 void iso_time(time_t t, char *out);
 void copy_text(char *out, const char *text);
 void xuid_make(unsigned char *xuid);
+/* exported for the toolkit */
+int xamstub_IsXStream(int64_t h, const char *name, bool *out);
+bool xamstub_XUIDValid(const unsigned char *x);
+int xamstub_XUIDText(const unsigned char *x, char *out);
+int xamstub_XUIDParse(const char *text, unsigned char *x);
 
 /* xset.c */
 int close_obj(int64_t h, int kind);

@@ -132,7 +132,7 @@ namespace XAMSDK
 
 			/// <summary>
 			/// This is integer division, so when virtualLength is smaller than Parts it is zero and
-			/// SlicePosition throws DivideByZeroException.
+			/// every position lies in the last part.
 			/// </summary>
 			protected long DefaultPartLength {
 				get {
@@ -208,7 +208,7 @@ namespace XAMSDK
 			/// slice 2, at offset 4.
 			/// </summary>
 			protected void SlicePosition(long absolute, out int slice, out long offset){
-				slice = (int)(absolute / DefaultPartLength);
+				slice = DefaultPartLength == 0 ? Parts : (int)(absolute / DefaultPartLength);
 				if(slice == Parts) slice --;
 				offset = (int)(absolute - (slice * DefaultPartLength));
 			}
@@ -316,9 +316,10 @@ namespace XAMSDK
 			}
 			
 			/// <summary>
-			/// Only the part that holds the target is repositioned; the other parts keep their
-			/// positions. With SeekOrigin.End the offset is added to the length, so
-			/// Seek(-2, SeekOrigin.End) on 10 bytes lands at 8.
+			/// The part that holds the target is repositioned and every later part is put back at
+			/// its start, so that a read running on into them reads from their beginning. With
+			/// SeekOrigin.End the offset is added to the length, so Seek(-2, SeekOrigin.End) on 10
+			/// bytes lands at 8.
 			/// </summary>
 			public override long Seek(long offset, SeekOrigin origin){
 				// Locate the slice.
@@ -343,6 +344,8 @@ namespace XAMSDK
 				SlicePosition(absolute, out slice, out offset);
 				
 				streams[slice].Seek(offset, SeekOrigin.Begin);
+				for (int i = slice + 1; i < Parts; i++)
+					streams[i].Seek(0, SeekOrigin.Begin);
 				virtualPosition = absolute;
 				return virtualPosition;
 			}

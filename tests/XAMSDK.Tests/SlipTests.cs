@@ -38,5 +38,36 @@ namespace XAMSDK.Tests
 			Assert.Equal(2, ms.Read(buffer, 0, 2));
 			Assert.Equal(new byte[] { 8, 9 }, buffer);
 		}
+
+		[Fact]
+		public void AMultipartStreamReadsAllAfterSeekingBack()
+		{
+			byte[] data = Helpers.encoder.GetBytes("abcdefghijklmnopqrstuvwxyz0123");
+			XSet xset = system.CreateXSet();
+			xset.CreateMultipartXStream("text", Constants.DEFAULT_MIME_TYPE, 3, 30).Write(data, 0, 30);
+			Helpers.MultipartXStream ms = xset.OpenMultipartXStream("text");
+			byte[] buffer = new byte[30];
+
+			ms.Seek(-5, SeekOrigin.End);
+			Assert.Equal(5, ms.Read(buffer, 0, 5));
+			ms.Seek(0, SeekOrigin.Begin);
+			int total = 0, read;
+			while ((read = ms.Read(buffer, total, 30 - total)) > 0)
+				total += read;
+
+			Assert.Equal(data, buffer.Take(total).ToArray());
+		}
+
+		[Fact]
+		public void AMultipartStreamShorterThanItsPartsReadsBack()
+		{
+			XSet xset = system.CreateXSet();
+			xset.CreateMultipartXStream("short", Constants.DEFAULT_MIME_TYPE, 4, 2).Write(new byte[] { 7, 9 }, 0, 2);
+			Helpers.MultipartXStream ms = xset.OpenMultipartXStream("short");
+			byte[] buffer = new byte[4];
+
+			Assert.Equal(2, ms.Read(buffer, 0, 4));
+			Assert.Equal(new byte[] { 7, 9 }, buffer.Take(2).ToArray());
+		}
 	}
 }

@@ -57,7 +57,7 @@ namespace XAMSDK.Example
 						s.CopyTo(back);
 					Console.WriteLine("XStream matches the file: " + back.ToArray().SequenceEqual(data));
 
-					XQuery query = system.CreateXQuery("select \".xset.xuid\" where \"file.name\" = '" + name + "'");
+					XQuery query = system.CreateXQuery("select \".xset.xuid\" where \"file.length\" = " + (long)data.Length);
 					query.Submit();
 					Console.WriteLine("Query " + query.Status + ", found:");
 					foreach(XUID found in query.Results)

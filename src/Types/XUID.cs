@@ -55,6 +55,10 @@ namespace XAMSDK.Types {
 
 			return o_xuid_s;
 		}
+
+		public override string ToString(){
+			return (string)this;
+		}
 	
 		public bool IsValid{
 			get

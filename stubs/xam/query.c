@@ -1,6 +1,6 @@
 /*
  * Stand-in for the native XAM library (xam.dll) and a XAM storage system: an in-memory store that
- * lives as long as the process, written from its callers in src/ and from shared/standin.md.
+ * lives as long as the process, written from its callers in src/.
  * This file runs query jobs over the stored XSets:
  *   select ".xset.xuid" [where "field" op literal [and "field" op literal ...]]
  * with op one of = != <> < <= > >= and a literal that is 'text', a number, true or false.

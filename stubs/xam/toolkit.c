@@ -1,7 +1,7 @@
 /*
  * Stand-in for the native XAM toolkit (xam_toolkit.dll) of the XAM stand-in in this folder: it
  * answers from the one store of xam.dll.so, which it is linked against. Written from its callers
- * in src/ and from shared/standin.md.
+ * in src/.
  */
 #include "xam.h"
 

@@ -1,6 +1,6 @@
 /*
  * Stand-in for the native XAM library (xam.dll) and a XAM storage system: an in-memory store that
- * lives as long as the process, written from its callers in src/ and from shared/standin.md.
+ * lives as long as the process, written from its callers in src/.
  * This file holds the handles, the objects' fields, field iterators, error tokens and XUIDs.
  */
 #include <ctype.h>

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the native XAM library (xam.dll, xam_toolkit.dll) and a XAM storage system: an
- * in-memory store that lives as long as the process, written from its callers in src/ and from
- * shared/standin.md. This header is shared by the stand-in's own files.
+ * in-memory store that lives as long as the process, written from its callers in src/. This
+ * header is shared by the stand-in's own files.
  */
 #ifndef XAM_STANDIN_H
 #define XAM_STANDIN_H

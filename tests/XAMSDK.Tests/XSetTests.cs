@@ -46,6 +46,7 @@ namespace XAMSDK.Tests
 			XUID parsed = new XUID((string)read);
 
 			Assert.True(parsed.IsValid);
+			Assert.Contains((string)second, xset.GetFieldInfo("ref").ToString());
 			Assert.Equal("second", NameOf(system.OpenXSet(parsed, Constants.XSET_MODE_READ_ONLY)));
 		}
 

@@ -173,21 +173,20 @@ namespace XAMSDK
 				}
 
 				set {
-					throw new NotSupportedException();
+					Seek(value, SeekOrigin.Begin);
 				}
 			}
 
 
 			/// <summary>
-			/// This explicit reimplementation runs for calls made through IDisposable, such as a
-			/// using block, and disposes every part; Stream's public Dispose() does not route here.
+			/// Close, Dispose() and a using block all come here, and every part is disposed.
 			/// </summary>
-			void IDisposable.Dispose(){
+			protected override void Dispose(bool disposing){
 
 				for (int i = 0; i < streams.Length; i++)
 					streams[i].Dispose();
 				
-				GC.SuppressFinalize(this);
+				base.Dispose(disposing);
 			}
 
 
@@ -205,11 +204,12 @@ namespace XAMSDK
 			/// <summary>
 			/// With 10 bytes in 3 parts, position 9 gives 9 / 3 = 3, which equals Parts, so it is
 			/// pulled back to slice 2 with offset 9 - 6 = 3. The end position, 10, also lands in
-			/// slice 2, at offset 4.
+			/// slice 2, at offset 4. Any slice past the last is pulled back to it too: 14 bytes in 5
+			/// parts put position 12 in slice 4, at offset 12 - 8 = 4.
 			/// </summary>
 			protected void SlicePosition(long absolute, out int slice, out long offset){
 				slice = DefaultPartLength == 0 ? Parts : (int)(absolute / DefaultPartLength);
-				if(slice == Parts) slice --;
+				if(slice >= Parts) slice = Parts - 1;
 				offset = (int)(absolute - (slice * DefaultPartLength));
 			}
 			

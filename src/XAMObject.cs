@@ -3,6 +3,7 @@ using System.Collections;
 using System.Threading;
 using System.IO;
 using System.Collections.Generic;
+using System.Globalization;
 using XAMSDK.Types;
 
 namespace XAMSDK
@@ -55,6 +56,7 @@ namespace XAMSDK
 
 			for (i = 0; i < parts; i++)
 				t[i].Join();
+			ms.Close();
 		}
 		/**
 		  * Writes the stream into a binding multipart XStream, using one thread per part.
@@ -83,6 +85,7 @@ namespace XAMSDK
 
 			for (i = 0; i < parts; i++)
 				t[i].Join();
+			ms.Close();
 		}
 
 		/**
@@ -272,16 +275,16 @@ namespace XAMSDK
 		}
 
 		/// <summary>
-		/// Creates a datetime field from the string form of the given value.
+		/// Creates a datetime field from the ISO-8601 form of the given value, yyyy-MM-ddTHH:mm:ss.
 		/// </summary>
 		public void CreateField(XString fieldName, DateTime fieldValue, bool binding)
 		{
-			XString time = (XString)fieldValue.ToString();
+			XString time = (XString)fieldValue.ToString("s", CultureInfo.InvariantCulture);
 			int XamError = Imports.XAM_CreateDatetime(xamHandle, fieldName, binding, time);
 			Helpers.CheckAndThrow(XamError, "XAM_CreateDatetime");
 		}
 		/// <summary>
-		/// Creates a binding datetime field from the string form of the given value.
+		/// Creates a binding datetime field from the ISO-8601 form of the given value.
 		/// </summary>
 		public void CreateField(XString fieldName, DateTime fieldValue)
 		{
@@ -293,20 +296,20 @@ namespace XAMSDK
 		/// </summary>
 		public void SetField(XString fieldName, DateTime fieldValue)
 		{
-			XString time = (XString)fieldValue.ToString();
+			XString time = (XString)fieldValue.ToString("s", CultureInfo.InvariantCulture);
 			int XamError = Imports.XAM_SetDatetime(xamHandle, fieldName, time);
 			Helpers.CheckAndThrow(XamError, "XAM_SetDatetime");
 		}
 
 		/// <summary>
-		/// Gets the value of a datetime field and parses it.
+		/// Gets the value of a datetime field and parses it whatever the current culture.
 		/// </summary>
 		public void GetField(XString fieldName, out DateTime fieldValue)
 		{
 			XString time = new XString();
 			int XamError = Imports.XAM_GetDatetime(xamHandle, fieldName, time);
 			Helpers.CheckAndThrow(XamError, "XAM_GetDatetime");
-			fieldValue = DateTime.Parse(time);
+			fieldValue = DateTime.Parse(time, CultureInfo.InvariantCulture);
 		}
 		public void CreateField(XString fieldName, bool fieldValue, bool binding)
 		{
@@ -433,6 +436,7 @@ namespace XAMSDK
 				it.MoveNext();
 				xss[i] = XStream.Open(xamHandle, new XString((string)(XString)it.Current), (XString)"readonly");
 			}
+			it.Dispose();
 			return new Helpers.MultipartOutputXStream(xss);
 		}
 

@@ -5,6 +5,7 @@
  * stream fields, a text note with the length.
  */
 using System;
+using System.Globalization;
 
 using XAMSDK.Types;
 
@@ -82,6 +83,7 @@ namespace XAMSDK
 			get{
 				bool result = false;
 				int status = Imports.XAMToolkit_IsPropertyField(xamHandle, name, out result);
+				Helpers.CheckAndThrow(status, "XAMToolkit_IsPropertyField");
 				return result;
 			}
 		}
@@ -142,9 +144,9 @@ namespace XAMSDK
 				XString mystring = new XString();
 				int status = Imports.XAM_GetDatetime(xamHandle, name, mystring);
 				Helpers.CheckAndThrow(status, "XAM_GetDatetime");
-				// The text from the native call is parsed with DateTime.Parse under the current
+				// The text from the native call is parsed with DateTime.Parse under the invariant
 				// culture, which throws FormatException when the text does not parse.
-				return DateTime.Parse(mystring);
+				return DateTime.Parse(mystring, CultureInfo.InvariantCulture);
 			}
 		}
 

@@ -201,7 +201,7 @@ namespace XAMSDK
                                                 (byte[])xuid,
                                                 (System.Text.StringBuilder)accessTime);
       Helpers.CheckAndThrow(e,"XSystem_GetXSetAccessTime");
-      return DateTime.Parse((string)accessTime);
+      return DateTime.Parse((string)accessTime, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     // 18.8.3.1.18

@@ -26,6 +26,9 @@ namespace XAMSDK.Types {
 
 			status = Imports.XAMToolkit_IsValidXUID(storage, out result);
 			Helpers.CheckAndThrow(status, "XAMToolkit_IsValidXUID");
+			if(!result){
+				throw new XAMException(1029, "Invalid XUID");
+			}
 		}
 		
 		public XUID(byte[] inXUID){
@@ -48,6 +51,7 @@ namespace XAMSDK.Types {
 			if(x.storage.Length == 80)
 			{
 				int status = Imports.XAMToolkit_XUIDtoString(x, o_xuid_s);
+				Helpers.CheckAndThrow(status, "XAMToolkit_XUIDtoString");
 			}else
 			{
 				o_xuid_s = (XString) Helpers.encoder.GetString(x);

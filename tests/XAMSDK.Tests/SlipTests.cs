@@ -69,5 +69,31 @@ namespace XAMSDK.Tests
 			Assert.Equal(2, ms.Read(buffer, 0, 4));
 			Assert.Equal(new byte[] { 7, 9 }, buffer.Take(2).ToArray());
 		}
+
+		[Fact]
+		public void AMultipartStreamWithALongLastPartReadsToItsEnd()
+		{
+			byte[] data = Enumerable.Range(0, 14).Select(i => (byte)i).ToArray();
+			XSet xset = system.CreateXSet();
+			xset.CreateMultipartXStream("long", Constants.DEFAULT_MIME_TYPE, 5, 14).Write(data, 0, 14);
+			Helpers.MultipartXStream ms = xset.OpenMultipartXStream("long");
+			byte[] buffer = new byte[14];
+
+			Assert.Equal(6, ms.Seek(6, SeekOrigin.Begin));
+			Assert.Equal(8, ms.Read(buffer, 0, 14));
+			Assert.Equal(data.Skip(6).ToArray(), buffer.Take(8).ToArray());
+		}
+
+		[Fact]
+		public void DisposingAMultipartStreamClosesItsParts()
+		{
+			XSet xset = system.CreateXSet();
+			xset.MultipartXStreamWrite(new MemoryStream(new byte[4]), "parts", Constants.DEFAULT_MIME_TYPE, 2);
+			Helpers.MultipartXStream ms = xset.OpenMultipartXStream("parts");
+
+			ms.Dispose();
+
+			Assert.Equal(Errors.INVALID_HANDLE, Assert.Throws<XAMException>(() => ms.Read(new byte[4], 0, 4)).Status);
+		}
 	}
 }

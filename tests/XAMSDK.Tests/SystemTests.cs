@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using XAMSDK;
 using XAMSDK.Types;
 using Xunit;
@@ -107,6 +108,28 @@ namespace XAMSDK.Tests
 			xset.DeleteField("l");
 			Assert.False(xset.ContainsField("l"));
 			Assert.True(xset.ContainsField("s"));
+		}
+
+		[Fact]
+		public void ADatetimeWrittenUnderOneCultureReadsBackUnderAnother()
+		{
+			XSet xset = system.CreateXSet();
+			DateTime when = new DateTime(2024, 5, 6, 7, 8, 9);
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			try
+			{
+				CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+				xset.CreateField("t", when);
+				CultureInfo.CurrentCulture = new CultureInfo("en-US");
+				xset.GetField("t", out DateTime t);
+
+				Assert.Equal(when, t);
+				Assert.Equal(when, xset.GetFieldInfo("t").Value);
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 		}
 
 		[Fact]

@@ -145,6 +145,9 @@ namespace XAMSDK.Tests
 			Assert.Equal(120, ms.Seek(120, SeekOrigin.Begin));
 			Assert.Equal(30, ms.Read(buffer, 0, 30));
 			Assert.Equal(data.Skip(120).Take(30).ToArray(), buffer.Take(30).ToArray());
+			ms.Position = 10;
+			Assert.Equal(30, ms.Read(buffer, 0, 30));
+			Assert.Equal(data.Skip(10).Take(30).ToArray(), buffer.Take(30).ToArray());
 		}
 	}
 }

@@ -18,11 +18,11 @@ namespace XAMSDK
 	public class Helpers
 	{
 		/// <summary>
-		/// Callers without a handle get the fixed handle (XAMHandle)1L, the same one XAMException's
+		/// Callers without a handle get the fixed handle Constants.XAM_LIBRARY_HANDLE, the same one XAMException's
 		/// public constructor uses.
 		/// </summary>
 		public static void CheckAndThrow(int inStatus, string inUserMessage){
-			CheckAndThrow((XAMHandle)1L, inStatus, inUserMessage);
+			CheckAndThrow(Constants.XAM_LIBRARY_HANDLE, inStatus, inUserMessage);
 		}
 		
 		/// <summary>
@@ -92,7 +92,7 @@ namespace XAMSDK
 					rt = s;
 
 				}else if("application/vnd.snia.xam.xuid" == t){	// XUID
-					byte[] xuid = new byte[80];
+					byte[] xuid = new byte[Constants.XUID_SZ];
 					status = Imports.XAM_GetXUID(inXAMObject, inFieldName, xuid);
 					CheckAndThrow(status, "Get Property Field Value");
 					

@@ -18,7 +18,7 @@ namespace XAMSDK
 			userMessage = inUserMessage;
 
 			// Grab the error token.
-			StringBuilder ret = new StringBuilder(512);
+			StringBuilder ret = new StringBuilder(Constants.STRING_SZ);
 			// The token is read into a 512-character buffer and stays null when the lookup returns
 			// false.
 			if(Imports.XAM_GetErrorToken(inHandle, inStatus, ret)){
@@ -27,7 +27,7 @@ namespace XAMSDK
 		}
 		
 		public XAMException(int inStatus, string inUserMessage)
-			:this((Types.XAMHandle)1L, inStatus, inUserMessage){
+			:this(Constants.XAM_LIBRARY_HANDLE, inStatus, inUserMessage){
 		}
 
 		/// <summary>

@@ -62,7 +62,7 @@ namespace XAMSDK
     public XQuery CreateXQuery(string queryStr,bool inBinding)
     {
       if(!QueryLevel1)
-        throw new XAMException(1032,"CreateXQuery");
+        throw new XAMException(Errors.NOT_SUPPORTED,"CreateXQuery");
       return new XQuery(handle,
                         CreateXSet(),
                         (XString)queryStr,

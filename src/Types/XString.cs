@@ -10,11 +10,11 @@ namespace XAMSDK.Types
 		private StringBuilder sb;
 		
 		public XString(string inString){
-			sb = new StringBuilder(inString, 512);
+			sb = new StringBuilder(inString, Constants.STRING_SZ);
 		}
 		
 		public XString(){
-			sb = new StringBuilder(512);
+			sb = new StringBuilder(Constants.STRING_SZ);
 		}
 		
 		public static implicit operator XString (string s)

@@ -6,7 +6,7 @@ using System;
 
 namespace XAMSDK.Types {
 	public class XUID {
-		private byte[] storage = new byte[80];
+		private byte[] storage = new byte[Constants.XUID_SZ];
 
 		public XUID(){
 		}
@@ -27,13 +27,13 @@ namespace XAMSDK.Types {
 			status = Imports.XAMToolkit_IsValidXUID(storage, out result);
 			Helpers.CheckAndThrow(status, "XAMToolkit_IsValidXUID");
 			if(!result){
-				throw new XAMException(1029, "Invalid XUID");
+				throw new XAMException(Errors.BAD_XUID_FORMAT, "Invalid XUID");
 			}
 		}
 		
 		public XUID(byte[] inXUID){
-			if(80 < inXUID.Length){
-				throw new XAMException(1029, "Invalid XUID Length");
+			if(Constants.XUID_SZ < inXUID.Length){
+				throw new XAMException(Errors.BAD_XUID_FORMAT, "Invalid XUID Length");
 			}
 			
 			Array.Copy(inXUID, storage, inXUID.Length);
@@ -48,7 +48,7 @@ namespace XAMSDK.Types {
 
 			// Only an 80-byte buffer goes through the toolkit; a buffer from the ASCII path is
 			// decoded back into the same string.
-			if(x.storage.Length == 80)
+			if(x.storage.Length == Constants.XUID_SZ)
 			{
 				int status = Imports.XAMToolkit_XUIDtoString(x, o_xuid_s);
 				Helpers.CheckAndThrow(status, "XAMToolkit_XUIDtoString");

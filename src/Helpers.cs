@@ -32,8 +32,7 @@ namespace XAMSDK
 		internal static void CheckAndThrow(XAMHandle inHandle, int inStatus, string inUserMessage){
 			if(0 != inStatus)
 			{ 
-				XAMException e = new XAMException(inHandle, inStatus, inUserMessage);
-				throw(e);
+				throw new XAMException(inHandle, inStatus, inUserMessage);
 			}
 		}
 

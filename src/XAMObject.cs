@@ -188,7 +188,7 @@ namespace XAMSDK
 					if (!xam.disposed)
 						xam.Dispose();
 				}
-				factoryObjects.RemoveAll(delegate(XAMObject obj) { return true; });
+				factoryObjects.Clear();
 			}
 			///*****Clean up any unmanaged objects here.*******/
 			if (!disposed)
@@ -279,7 +279,7 @@ namespace XAMSDK
 		/// </summary>
 		public void CreateField(XString fieldName, DateTime fieldValue, bool binding)
 		{
-			XString time = (XString)fieldValue.ToString("s", CultureInfo.InvariantCulture);
+			XString time = fieldValue.ToString("s", CultureInfo.InvariantCulture);
 			int XamError = Imports.XAM_CreateDatetime(xamHandle, fieldName, binding, time);
 			Helpers.CheckAndThrow(XamError, "XAM_CreateDatetime");
 		}
@@ -296,7 +296,7 @@ namespace XAMSDK
 		/// </summary>
 		public void SetField(XString fieldName, DateTime fieldValue)
 		{
-			XString time = (XString)fieldValue.ToString("s", CultureInfo.InvariantCulture);
+			XString time = fieldValue.ToString("s", CultureInfo.InvariantCulture);
 			int XamError = Imports.XAM_SetDatetime(xamHandle, fieldName, time);
 			Helpers.CheckAndThrow(XamError, "XAM_SetDatetime");
 		}
@@ -412,7 +412,7 @@ namespace XAMSDK
 				XamError = Imports.XAM_CreateXStream(xamHandle, (string)fieldName + "." + i, binding, mimeType, out xsHandle);
 				Helpers.CheckAndThrow(XamError, "XAM_CreateStream");
 
-				xss[i] = new XStream(xamHandle, (XString)((string)fieldName + "." + i), xsHandle, false);
+				xss[i] = new XStream(xamHandle, (string)fieldName + "." + i, xsHandle, false);
 			}
 			return new Helpers.MultipartInputXStream(xss, size);
 		}
@@ -479,8 +479,7 @@ namespace XAMSDK
 		/// </summary>
 		public XIterator CreateXIterator(string pattern)
 		{
-			XIterator it = new XIterator(xamHandle, pattern);
-			return it;
+			return new XIterator(xamHandle, pattern);
 		}
 		public XFieldInfo GetFieldInfo(XString fieldName)
 		{
@@ -500,9 +499,8 @@ namespace XAMSDK
 				myThread = new Thread(delegate() 
 				{	
 					byte[] b;
-					System.Type t = input.GetType();
 					BinaryReader reader = new BinaryReader(input);
-					if (t.Name == "XStream")
+					if (input is XStream)
 					{
 						b = reader.ReadBytes(length);
 						lock (output)

@@ -42,7 +42,7 @@ namespace XAMSDK
     public XUID Commit()
     {
       XUID xuid = new XUID();
-      int  e = Imports.XSet_Commit(handle,(byte[])xuid);
+      int  e = Imports.XSet_Commit(handle,xuid);
       Helpers.CheckAndThrow(e,"XSet_Commit");
       return xuid;
     }

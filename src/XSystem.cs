@@ -21,7 +21,7 @@ namespace XAMSDK
     {
       XSetHandle h;
       int       e = Imports.XSystem_OpenXSet(handle,
-                                             (byte[])xuid,
+                                             xuid,
                                              mode,
                                              out h);
       Helpers.CheckAndThrow(e,"XSystem_OpenXSet");
@@ -37,7 +37,7 @@ namespace XAMSDK
     {
       XAsyncHandle h;
       int       e = Imports.XSystem_AsyncOpenXSet(handle,
-                                             (byte[])xuid,
+                                             xuid,
                                              mode,
                                              opID,
                                              callback,
@@ -65,7 +65,7 @@ namespace XAMSDK
         throw new XAMException(Errors.NOT_SUPPORTED,"CreateXQuery");
       return new XQuery(handle,
                         CreateXSet(),
-                        (XString)queryStr,
+                        queryStr,
                         inBinding);
     }
 
@@ -80,7 +80,7 @@ namespace XAMSDK
     {
       XSetHandle h;
       int e = Imports.XSystem_CopyXSet(handle,
-                                       (byte[])xuid,
+                                       xuid,
                                        mode,
                                        out h);
       Helpers.CheckAndThrow(e,"XSystem_CopyXSet");
@@ -97,7 +97,7 @@ namespace XAMSDK
     {
       XAsyncHandle h;
       int e = Imports.XSystem_AsyncCopyXSet(handle,
-                                            (byte[])xuid,
+                                            xuid,
                                             mode,
                                             opID,
                                             callback,
@@ -127,7 +127,7 @@ namespace XAMSDK
     // 18.8.3.1.6
     public void DeleteXSet(XUID xuid)
     {
-      int e = Imports.XSystem_DeleteXSet(handle,(byte[])xuid);
+      int e = Imports.XSystem_DeleteXSet(handle,xuid);
       Helpers.CheckAndThrow(e,"XSystem_DeleteXSet");
     }
     // 18.8.3.1.7
@@ -166,20 +166,20 @@ namespace XAMSDK
     public bool XSetRetained(XUID xuid)
     {
       bool retained;
-      int e = Imports.XSystem_IsXSetRetained(handle,(byte[])xuid,out retained);
+      int e = Imports.XSystem_IsXSetRetained(handle,xuid,out retained);
       Helpers.CheckAndThrow(e,"XSystem_IsXSetRetained");
       return retained;
     }
     // 18.8.3.1.13
     public void HoldXSet(XUID xuid,XString holdID)
     {
-      int e = Imports.XSystem_HoldXSet(handle,(byte[])xuid,(string)holdID);
+      int e = Imports.XSystem_HoldXSet(handle,xuid,holdID);
       Helpers.CheckAndThrow(e,"XSystem_HoldXSet");
     }
     // 18.8.3.1.14
     public void ReleaseXSet(XUID xuid,XString holdID)
     {
-      int e = Imports.XSystem_ReleaseXSet(handle,(byte[])xuid,(string)holdID);
+      int e = Imports.XSystem_ReleaseXSet(handle,xuid,holdID);
       Helpers.CheckAndThrow(e,"XSystem_ReleaseXSet");
     }
     // 18.8.3.1.15
@@ -187,7 +187,7 @@ namespace XAMSDK
     {
       bool accessible;
       int e = Imports.XSystem_AccessXSet(handle,
-                                         (byte[])xuid,
+                                         xuid,
                                          mode,
                                          out accessible);
       Helpers.CheckAndThrow(e,"XSystem_AccessXSet");
@@ -198,10 +198,10 @@ namespace XAMSDK
     {
       XString accessTime = new XString();
       int e = Imports.XSystem_GetXSetAccessTime(handle,
-                                                (byte[])xuid,
-                                                (System.Text.StringBuilder)accessTime);
+                                                xuid,
+                                                accessTime);
       Helpers.CheckAndThrow(e,"XSystem_GetXSetAccessTime");
-      return DateTime.Parse((string)accessTime, System.Globalization.CultureInfo.InvariantCulture);
+      return DateTime.Parse(accessTime, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     // 18.8.3.1.18

@@ -232,20 +232,20 @@ namespace XAMSDK {
         /*
          * xlog_filtype_t
          */
-        public const long LOG_ALL = (long) 5;
-        public const long LOG_INFO = (long) 4;
-        public const long LOG_WARN = (long) 3;
-        public const long LOG_ERROR = (long) 2;
-        public const long LOG_FATAL = (long) 1;
-        public const long LOG_OFF = (long) 0;
+        public const long LOG_ALL = 5;
+        public const long LOG_INFO = 4;
+        public const long LOG_WARN = 3;
+        public const long LOG_ERROR = 2;
+        public const long LOG_FATAL = 1;
+        public const long LOG_OFF = 0;
 
 
         /*
          * xstream_seek_mode_t
          */
-        public const long XSTREAM_SEEK_SET = (long) 0;
-        public const long XSTREAM_SEEK_CUR = (long) 1;
-        public const long XSTREAM_SEEK_END = (long) 2;
+        public const long XSTREAM_SEEK_SET = 0;
+        public const long XSTREAM_SEEK_CUR = 1;
+        public const long XSTREAM_SEEK_END = 2;
 
 
 
@@ -254,15 +254,15 @@ namespace XAMSDK {
          * within the access list field
          */
 
-        public const long XSET_ACCESS_READ_OK = (long) 0x80000000;
-        public const long XSET_ACCESS_WRITE_APP_OK = (long) 0x40000000;
-        public const long XSET_ACCESS_WRITE_SYSTEM_OK = (long) 0x20000000;
-        public const long XSET_ACCESS_CREATE_OK = (long) 0x10000000;
-        public const long XSET_ACCESS_DELETE_OK = (long) 0x08000000;
-        public const long XSET_ACCESS_HOLD_OK = (long) 0x04000000;
-        public const long XSET_ACCESS_RETENTION_EVENT_OK = (long) 0x02000000;
-        public const long XSET_ACCESS_JOB_OK = (long) 0x01000000;
-        public const long XSET_ACCESS_JOB_COMMIT_OK = (long) 0x00800000;
+        public const long XSET_ACCESS_READ_OK = 0x80000000;
+        public const long XSET_ACCESS_WRITE_APP_OK = 0x40000000;
+        public const long XSET_ACCESS_WRITE_SYSTEM_OK = 0x20000000;
+        public const long XSET_ACCESS_CREATE_OK = 0x10000000;
+        public const long XSET_ACCESS_DELETE_OK = 0x08000000;
+        public const long XSET_ACCESS_HOLD_OK = 0x04000000;
+        public const long XSET_ACCESS_RETENTION_EVENT_OK = 0x02000000;
+        public const long XSET_ACCESS_JOB_OK = 0x01000000;
+        public const long XSET_ACCESS_JOB_COMMIT_OK = 0x00800000;
         public const long XSET_ACCESS_WRITE_OK = (
                              XSET_ACCESS_WRITE_APP_OK |
                              XSET_ACCESS_WRITE_SYSTEM_OK

@@ -54,7 +54,7 @@ namespace XAMSDK.Types {
 				Helpers.CheckAndThrow(status, "XAMToolkit_XUIDtoString");
 			}else
 			{
-				o_xuid_s = (XString) Helpers.encoder.GetString(x);
+				o_xuid_s = Helpers.encoder.GetString(x);
 			}
 
 			return o_xuid_s;

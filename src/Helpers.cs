@@ -60,37 +60,37 @@ namespace XAMSDK
 			CheckAndThrow(status, "XAMToolkit_IsPropertyField");
 
 			if(property){
-				if("application/vnd.snia.xam.boolean" == t){	// bool
+				if(Constants.BOOLEAN_MIME_TYPE == t){	// bool
 					bool b = false;
 					status = Imports.XAM_GetBoolean(inXAMObject, inFieldName, out b);
 					CheckAndThrow(status, "Get Property Field Value");
 					rt = b.ToString();
 
-				}else if("application/vnd.snia.xam.datetime" == t){	// string
+				}else if(Constants.DATETIME_MIME_TYPE == t){	// string
 					XString s = new XString();
 					status = Imports.XAM_GetDatetime(inXAMObject, inFieldName, s);
 					CheckAndThrow(status, "Get Property Field Value");
 					rt = s;
 
-				}else if("application/vnd.snia.xam.double" == t){	// double
+				}else if(Constants.DOUBLE_MIME_TYPE == t){	// double
 					double d = 0.0;
 					status = Imports.XAM_GetDouble(inXAMObject, inFieldName, out d);
 					CheckAndThrow(status, "Get Property Field Value");
 					rt = d.ToString();
 
-				}else if("application/vnd.snia.xam.int" == t){	// int
+				}else if(Constants.INT_MIME_TYPE == t){	// int
 					Int64 i = 0;
 					status = Imports.XAM_GetInt(inXAMObject, inFieldName, out i);
 					CheckAndThrow(status, "Get Property Field Value");
 					rt = i.ToString();
 
-				}else if("application/vnd.snia.xam.string" == t){	// string
+				}else if(Constants.STRING_MIME_TYPE == t){	// string
 					XString s = new XString();
 					status = Imports.XAM_GetString(inXAMObject, inFieldName, s);
 					CheckAndThrow(status, "Get Property Field Value");
 					rt = s;
 
-				}else if("application/vnd.snia.xam.xuid" == t){	// XUID
+				}else if(Constants.XUID_MIME_TYPE == t){	// XUID
 					byte[] xuid = new byte[Constants.XUID_SZ];
 					status = Imports.XAM_GetXUID(inXAMObject, inFieldName, xuid);
 					CheckAndThrow(status, "Get Property Field Value");
@@ -246,7 +246,7 @@ namespace XAMSDK
 				streams       = s;
 				virtualLength = sz;
 				parts         = streams.Length;
-				direction     = false;
+				direction     = Constants.INPUT_STREAM;
 			}
 
 			/// <summary>
@@ -307,7 +307,7 @@ namespace XAMSDK
 				int i = 0;
 				streams       = s;
 				parts         = streams.Length;
-				direction     = true;
+				direction     = Constants.OUTPUT_STREAM;
 				
 				// Figure out the total virtual length
 				for(i = 0; i < streams.Length; i++)

@@ -390,7 +390,7 @@ namespace XAMSDK
 			int XamError = Imports.XAM_CreateXStream(xamHandle, fieldName, binding, mimeType, out xsHandle);
 			Helpers.CheckAndThrow(XamError, "XAM_CreateStream");
 
-			return new XStream(xamHandle, fieldName, xsHandle, false);
+			return new XStream(xamHandle, fieldName, xsHandle, Constants.INPUT_STREAM);
 		}
 		public XStream CreateXStream(XString fieldName, XString mimeType)
 		{
@@ -412,7 +412,7 @@ namespace XAMSDK
 				XamError = Imports.XAM_CreateXStream(xamHandle, (string)fieldName + "." + i, binding, mimeType, out xsHandle);
 				Helpers.CheckAndThrow(XamError, "XAM_CreateStream");
 
-				xss[i] = new XStream(xamHandle, (string)fieldName + "." + i, xsHandle, false);
+				xss[i] = new XStream(xamHandle, (string)fieldName + "." + i, xsHandle, Constants.INPUT_STREAM);
 			}
 			return new Helpers.MultipartInputXStream(xss, size);
 		}
@@ -434,7 +434,7 @@ namespace XAMSDK
 			for (i = 0; i < count; i++)
 			{
 				it.MoveNext();
-				xss[i] = XStream.Open(xamHandle, new XString((string)(XString)it.Current), (XString)"readonly");
+				xss[i] = XStream.Open(xamHandle, new XString((string)(XString)it.Current), Constants.XSTREAM_MODE_READ_ONLY);
 			}
 			it.Dispose();
 			return new Helpers.MultipartOutputXStream(xss);
@@ -452,7 +452,7 @@ namespace XAMSDK
 		 */
 		public XStream OpenXStream(XString fieldName)
 		{
-			return XStream.Open(xamHandle, fieldName, (XString)"readonly");
+			return XStream.Open(xamHandle, fieldName, Constants.XSTREAM_MODE_READ_ONLY);
 		}
 
 		/**
@@ -466,7 +466,7 @@ namespace XAMSDK
 			int XamError = Imports.XAM_AsyncOpenXStream(xamHandle, fieldName, mode, opID,
 							   callback, out xah);
 			Helpers.CheckAndThrow(XamError, "XSystem_AsyncOpenXStream");
-			if ((string)mode == "readonly")
+			if ((string)mode == Constants.XSTREAM_MODE_READ_ONLY)
 				return new XAsyncObject(xah, XAsyncType.XStreamOpenOutput, xamHandle, fieldName);
 			else
 				return new XAsyncObject(xah, XAsyncType.XStreamOpenInput, xamHandle, fieldName);

@@ -97,9 +97,9 @@ namespace XAMSDK
 				XStream ret = XStream.Get(xsh);
 				if(null == ret){
 					if(op == XAsyncType.XStreamOpenOutput){
-						ret = new XStream(xamHandle, fieldName, xsh, true);
+						ret = new XStream(xamHandle, fieldName, xsh, Constants.OUTPUT_STREAM);
 					}else{
-						ret = new XStream(xamHandle, fieldName, xsh, false);
+						ret = new XStream(xamHandle, fieldName, xsh, Constants.INPUT_STREAM);
 					}
 				}
 				return ret;

@@ -43,7 +43,7 @@ namespace XAMSDK
 			XStreamHandle h;
 			int status = Imports.XAM_OpenXStream(o, fn, mode, out h);
 			Helpers.CheckAndThrow(status, "XAM_OpenXStream");
-			return new XStream(o, fn, h, (string)mode == "readonly");
+			return new XStream(o, fn, h, (string)mode == Constants.XSTREAM_MODE_READ_ONLY);
 		}
 
 		public override bool CanRead

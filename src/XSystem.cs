@@ -51,7 +51,7 @@ namespace XAMSDK
     {
       XSetHandle h;
       int       e = Imports.XSystem_CreateXSet(handle,
-                                               "unrestricted",
+                                               Constants.XSET_MODE_MODIFY,
                                                out h);
       Helpers.CheckAndThrow(e,"XSystem_CreateXSet");
       XSet xs = new XSet(h);
@@ -111,17 +111,17 @@ namespace XAMSDK
     {
       if(policyList.Count==0) {
         GetPolicies(XPolicyType.Management,
-                    ".xsystem.management.policy.list");
+                    Constants.XSYSTEM_MANAGEMENT_POLICY_LIST);
         GetPolicies(XPolicyType.AutoDelete,
-                    ".xsystem.deletion.autodelete.policy.list");
+                    Constants.XSYSTEM_AUTODELETE_POLICY_LIST);
         GetPolicies(XPolicyType.Shred,
-                    ".xsystem.deletion.shred.policy.list");
+                    Constants.XSYSTEM_SHRED_POLICY_LIST);
         GetPolicies(XPolicyType.Storage,
-                    ".xsystem.storage.policy.list");
+                    Constants.XSYSTEM_STORAGE_POLICY_LIST);
         GetPolicies(XPolicyType.RetentionEnabled,
-                    ".xsystem.retention.enabled.policy.list");
+                    Constants.XSYSTEM_RETENTION_ENABLED_POLICY_LIST);
         GetPolicies(XPolicyType.RetentionDuration,
-                    ".xsystem.retention.duration.policy.list");
+                    Constants.XSYSTEM_RETENTION_DURATION_POLICY_LIST);
       }
     }
     // 18.8.3.1.6
@@ -210,7 +210,7 @@ namespace XAMSDK
       get
       {
         XString i = new XString();
-        GetField(".xsystem.identity",i);
+        GetField(Constants.XSYSTEM_IDENTITY,i);
         return i;
       }
     }
@@ -220,7 +220,7 @@ namespace XAMSDK
       get
       {
         XString s = new XString();
-        GetField(".xsystem.auth.SASLmechanism.default",s);
+        GetField(Constants.XSYSTEM_SASL_DEFAULT,s);
         return s;
       }
     }
@@ -230,7 +230,7 @@ namespace XAMSDK
       get
       {
         XString a = new XString();
-        GetField(".xsystem.auth.identity.authentication",
+        GetField(Constants.XSYSTEM_AUTH_IDENTITY_AUTHENTICATION,
                  a);
         return a;
       }
@@ -241,7 +241,7 @@ namespace XAMSDK
       get
       {
         XString a = new XString();
-        GetField(".xsystem.auth.identity.authorization",
+        GetField(Constants.XSYSTEM_AUTH_IDENTITY_AUTHORIZATION,
                  a);
         return a;
       }
@@ -252,7 +252,7 @@ namespace XAMSDK
       get
       {
         DateTime t = new DateTime();
-        GetField(".xsystem.time",out t);
+        GetField(Constants.XSYSTEM_TIME,out t);
         return t;
       }
     }
@@ -262,7 +262,7 @@ namespace XAMSDK
       get
       {
         DateTime e = new DateTime();
-        GetField(".xsystem.auth.expiration",out e);
+        GetField(Constants.XSYSTEM_AUTH_EXPIRATION,out e);
         return e;
       }
     }
@@ -272,7 +272,7 @@ namespace XAMSDK
       get
       {
         Int64 f=0;
-        GetField(".xsystem.limits.maxFieldsPerXSet",out f);
+        GetField(Constants.XSYSTEM_MAX_FIELDS,out f);
         return f;
       }
     }
@@ -282,7 +282,7 @@ namespace XAMSDK
       get
       {
         Int64 s=0;
-        GetField(".xsystem.limits.maxSizeOfXStream",out s);
+        GetField(Constants.XSYSTEM_MAX_SIZE_OF_XSTREAM,out s);
         return s;
       }
     }
@@ -292,7 +292,7 @@ namespace XAMSDK
       get
       {
         bool c = false;
-        GetField(".xsystem.job.commit.supported",out c);
+        GetField(Constants.XSYSTEM_JOB_COMMIT_SUPPORTED,out c);
         return c;
       }
     }
@@ -301,7 +301,7 @@ namespace XAMSDK
       get
       {
         bool qc = false;
-        GetField(".xsystem.job.xam.job.query.continuance.supported",out qc);
+        GetField(Constants.XSYSTEM_JOB_QUERY_CONTINUANCE_SUPPORTED,out qc);
         return qc;
       }
     }
@@ -310,7 +310,7 @@ namespace XAMSDK
       get
       {
         bool q1 = false;
-        GetField(".xsystem.job.xam.job.query.level1.supported",out q1);
+        GetField(Constants.XSYSTEM_JOB_QUERY_LEVEL1_SUPPORTED,out q1);
         return q1;
       }
     }
@@ -319,7 +319,7 @@ namespace XAMSDK
       get
       {
         bool q2 = false;
-        GetField(".xsystem.job.xam.job.query.level2.supported",out q2);
+        GetField(Constants.XSYSTEM_JOB_QUERY_LEVEL2_SUPPORTED,out q2);
         return q2;
       }
     }
@@ -329,7 +329,7 @@ namespace XAMSDK
       get
       {
         bool ad=false;
-        GetField(".xsystem.deletion.autodelete",out ad);
+        GetField(Constants.XSYSTEM_AUTODELETE,out ad);
         return ad;
       }
     }
@@ -339,7 +339,7 @@ namespace XAMSDK
       get
       {
         bool s=false;
-        GetField(".xsystem.deletion.shred",out s);
+        GetField(Constants.XSYSTEM_SHRED,out s);
         return s;
       }
     }
@@ -347,7 +347,7 @@ namespace XAMSDK
     {
       get
       {
-        return ContainsField(".xsystem.auth.identity.authentication");
+        return ContainsField(Constants.XSYSTEM_AUTH_IDENTITY_AUTHENTICATION);
       }
     }
   }

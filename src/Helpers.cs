@@ -47,10 +47,10 @@ namespace XAMSDK
 		/// </summary>
 		internal static string GetStringRepresentationOfField(XAMHandle inXAMObject, string inFieldName){
 			int status = 0;
-			XString t = new XString();
+			XString type = new XString();
 			string rt = null;
 
-			status = Imports.XAM_GetFieldType(inXAMObject, inFieldName, t);
+			status = Imports.XAM_GetFieldType(inXAMObject, inFieldName, type);
 			CheckAndThrow(status, "XAM_GetFieldType");
 
 			// Is this field a property or an XStream?
@@ -60,45 +60,45 @@ namespace XAMSDK
 			CheckAndThrow(status, "XAMToolkit_IsPropertyField");
 
 			if(property){
-				if(Constants.BOOLEAN_MIME_TYPE == t){	// bool
+				if(Constants.BOOLEAN_MIME_TYPE == type){	// bool
 					bool b = false;
 					status = Imports.XAM_GetBoolean(inXAMObject, inFieldName, out b);
 					CheckAndThrow(status, "Get Property Field Value");
 					rt = b.ToString();
 
-				}else if(Constants.DATETIME_MIME_TYPE == t){	// string
+				}else if(Constants.DATETIME_MIME_TYPE == type){	// string
 					XString s = new XString();
 					status = Imports.XAM_GetDatetime(inXAMObject, inFieldName, s);
 					CheckAndThrow(status, "Get Property Field Value");
 					rt = s;
 
-				}else if(Constants.DOUBLE_MIME_TYPE == t){	// double
+				}else if(Constants.DOUBLE_MIME_TYPE == type){	// double
 					double d = 0.0;
 					status = Imports.XAM_GetDouble(inXAMObject, inFieldName, out d);
 					CheckAndThrow(status, "Get Property Field Value");
 					rt = d.ToString();
 
-				}else if(Constants.INT_MIME_TYPE == t){	// int
+				}else if(Constants.INT_MIME_TYPE == type){	// int
 					Int64 i = 0;
 					status = Imports.XAM_GetInt(inXAMObject, inFieldName, out i);
 					CheckAndThrow(status, "Get Property Field Value");
 					rt = i.ToString();
 
-				}else if(Constants.STRING_MIME_TYPE == t){	// string
+				}else if(Constants.STRING_MIME_TYPE == type){	// string
 					XString s = new XString();
 					status = Imports.XAM_GetString(inXAMObject, inFieldName, s);
 					CheckAndThrow(status, "Get Property Field Value");
 					rt = s;
 
-				}else if(Constants.XUID_MIME_TYPE == t){	// XUID
+				}else if(Constants.XUID_MIME_TYPE == type){	// XUID
 					byte[] xuid = new byte[Constants.XUID_SZ];
 					status = Imports.XAM_GetXUID(inXAMObject, inFieldName, xuid);
 					CheckAndThrow(status, "Get Property Field Value");
 					
-					XString mo_value = new XString();
-					status = Imports.XAMToolkit_XUIDtoString(xuid, mo_value);
+					XString xuidString = new XString();
+					status = Imports.XAMToolkit_XUIDtoString(xuid, xuidString);
 					CheckAndThrow(status, "XAMToolkit_XUIDtoString");
-					rt = mo_value;
+					rt = xuidString;
 				}
 			}else{
 				Int64 size;
@@ -384,7 +384,7 @@ namespace XAMSDK
 					int need_to_read = 0;
 					int total_read   = 0;
 					
-					byte[] ouch = new byte[count];
+					byte[] gathered = new byte[count];
 					
 					// The loop stops early when a part returns fewer bytes than asked, and
 					// otherwise after the end slice. When the range ends on a boundary, as with
@@ -396,7 +396,7 @@ namespace XAMSDK
 						else
 							need_to_read = count - total_read;
 						
-						read = streams[start_slice++].Read(ouch, total_read, need_to_read);
+						read = streams[start_slice++].Read(gathered, total_read, need_to_read);
 						total_read      += read;
 						virtualPosition += read;
 						
@@ -404,7 +404,7 @@ namespace XAMSDK
 					
 					read = total_read;
 					
-					Array.Copy(ouch, 0, buffer, offset, read);
+					Array.Copy(gathered, 0, buffer, offset, read);
 				}
 				
 				return read;

@@ -1,6 +1,6 @@
 using System;
 using XAMSDK.Types;
-// The start: the library object, whose fields the XAMObject members reach, and its connections.
+// The library object, whose fields the XAMObject members reach, and its connections.
 namespace XAMSDK
 {
   public class XAMLibrary : XAMObject

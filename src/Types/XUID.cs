@@ -44,20 +44,20 @@ namespace XAMSDK.Types {
 		}
 		
 		public static implicit operator string (XUID x){
-			XString o_xuid_s = new XString();
+			XString xuidString = new XString();
 
 			// Only an 80-byte buffer goes through the toolkit; a buffer from the ASCII path is
 			// decoded back into the same string.
 			if(x.storage.Length == Constants.XUID_SZ)
 			{
-				int status = Imports.XAMToolkit_XUIDtoString(x, o_xuid_s);
+				int status = Imports.XAMToolkit_XUIDtoString(x, xuidString);
 				Helpers.CheckAndThrow(status, "XAMToolkit_XUIDtoString");
 			}else
 			{
-				o_xuid_s = Helpers.encoder.GetString(x);
+				xuidString = Helpers.encoder.GetString(x);
 			}
 
-			return o_xuid_s;
+			return xuidString;
 		}
 
 		public override string ToString(){

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace XAMSDK.Tests
 {
-	public class SlipTests : StoreTest
+	public class EdgeCaseTests : StoreTest
 	{
 		[Fact]
 		public void ADisposedSystemIsClosed()
